@@ -166,6 +166,7 @@ namespace WindowsFormsApp4
                 int cnt = 0;
                 while(!sr.EndOfStream)
                 {
+                    if (cnt == lines.Length) Array.Resize(ref lines, lines.Length * 2);
                     lines[cnt] = sr.ReadLine();
                     if (lines[cnt].Contains(".nfw"))
                     {
