@@ -34,6 +34,7 @@ namespace WindowsFormsApp4
             this.checkBoxAutoUpdateVersion = new System.Windows.Forms.CheckBox();
             this.buttonConvert = new System.Windows.Forms.Button();
             this.labelResult = new System.Windows.Forms.Label();
+            this.labelNewestVersion = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 
             // textBoxBinPath
@@ -85,11 +86,17 @@ namespace WindowsFormsApp4
             // 
             // labelResult
             // 
-            this.labelResult.AutoSize = true;
             this.labelResult.Location = new System.Drawing.Point(12, 76);
             this.labelResult.Name = "labelResult";
-            this.labelResult.Size = new System.Drawing.Size(0, 13);
+            this.labelResult.Size = new System.Drawing.Size(521, 16);
             this.labelResult.TabIndex = 5;
+            // 
+            // labelNewestVersion
+            // 
+            this.labelNewestVersion.Location = new System.Drawing.Point(12, 102);
+            this.labelNewestVersion.Name = "labelNewestVersion";
+            this.labelNewestVersion.Size = new System.Drawing.Size(521, 16);
+            this.labelNewestVersion.TabIndex = 6;
             // 
             // Form1
             // 
@@ -102,6 +109,7 @@ namespace WindowsFormsApp4
             this.Controls.Add(this.checkBoxAutoUpdateVersion);
             this.Controls.Add(this.buttonConvert);
             this.Controls.Add(this.labelResult);
+            this.Controls.Add(this.labelNewestVersion);
             this.Name = "Form1";
             this.Text = "NDTFWConvert";
             this.Load += new System.EventHandler(this.Form1_Load);
@@ -118,5 +126,6 @@ namespace WindowsFormsApp4
         private System.Windows.Forms.CheckBox checkBoxAutoUpdateVersion;
         private System.Windows.Forms.Button buttonConvert;
         private System.Windows.Forms.Label labelResult;
+        private System.Windows.Forms.Label labelNewestVersion;
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Windows.Forms;
 
@@ -16,6 +17,9 @@ namespace WindowsFormsApp4
             textBoxBinPath.Text = All_data.dics["Bin File Path"];
             checkBoxAutoUpdateBat.Checked = All_data.dic["AutoUpdateBat"] == 1;
             checkBoxAutoUpdateVersion.Checked = All_data.dic["AutoUpdateVersion"] == 1;
+
+            string newest = Version_update_check.get_newest_version(url: ConfigurationManager.AppSettings["UpdateUrl"]);
+            labelNewestVersion.Text = newest == null ? "No newer version information was found." : "Newest version: " + newest;
         }
 
         private void buttonBrowse_Click(object sender, EventArgs e)
