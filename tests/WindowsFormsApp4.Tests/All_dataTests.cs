@@ -38,8 +38,12 @@ namespace WindowsFormsApp4.Tests
         }
 
         [Fact]
-        public void InitDataFromFileReadsEditedValuesAndPassesOverNonNumbers()
+        public void InitDataFromFileWritesAMissingIniAndReadsEditedValuesPassingOverNonNumbers()
         {
+            File.Delete("NDTFWConvert_v3.ini");
+            All_data.InitDataFromFile();
+            Assert.Contains("Project_ID_low=109", File.ReadAllLines("NDTFWConvert_v3.ini"));
+
             int customerLow = All_data.dic["FW_customer_version_low"];
             File.WriteAllLines("NDTFWConvert_v3.ini", new[] { "FW_main_version_high = 7", "FW_customer_version_low = abc" });
 
