@@ -23,7 +23,7 @@ namespace WindowsFormsApp4.Tests
                 "<html><body><ul>\n<li><a href=\"a\">readme.txt</a></li>\n<li><a href=\"b\">copy_bin_v3.2.zip</a></li>\n<li><a href=\"c\">copy_bin_v3.1.zip</a></li>\n</ul></body></html>",
                 "<html><body><ul>\n<li><a href=\"a\">readme.txt</a></li>\n</ul></body></html>",
             };
-            Task server = Task.Run(() =>
+            Task.Run(() =>
             {
                 foreach (string page in pages)
                 {
@@ -36,7 +36,6 @@ namespace WindowsFormsApp4.Tests
 
             Assert.Equal("copy_bin_v3.2.zip", Version_update_check.get_newest_version(url: prefix + "NDT_TOOLS"));
             Assert.Null(Version_update_check.get_newest_version(url: prefix + "NDT_TOOLS"));
-            server.Wait(5000);
             listener.Stop();
         }
     }
