@@ -46,7 +46,7 @@ namespace WindowsFormsApp4
                     if (line.Contains("Bin File Path"))
                     {
                         string dictValue = line.Substring(line.IndexOf("=") + 1);
-                        dictValue = dictValue.Replace(" ", "");
+                        dictValue = dictValue.Trim();
                         dics["Bin File Path"] = dictValue;
                     }
 
@@ -142,7 +142,7 @@ namespace WindowsFormsApp4
                 head_info[17] = (byte)(dic["FW_checksum"]);
 
 
-                FileStream nfw_fs = new FileStream(dics["Bin File Path"].Replace(".bin", ".nfw"),FileMode.Create,FileAccess.Write);
+                FileStream nfw_fs = new FileStream(Path.ChangeExtension(dics["Bin File Path"], ".nfw"),FileMode.Create,FileAccess.Write);
                 nfw_fs.Write(head_info,0,head_info.Length);
                 nfw_fs.Write(data,0, data.Length);
                 nfw_fs.Close();
@@ -173,7 +173,7 @@ namespace WindowsFormsApp4
                         isLinesRevised = true;
                         string temp = lines[cnt].Substring(0, lines[cnt].IndexOf(".nfw"));
                         int last_space = temp.LastIndexOf(" ");
-                        string new_bin_name = Path.GetFileName(dics["Bin File Path"]).Replace(".bin", "");
+                        string new_bin_name = Path.GetFileNameWithoutExtension(dics["Bin File Path"]);
                         lines[cnt] = lines[cnt].Substring(0, last_space + 1) + new_bin_name + lines[cnt].Substring(lines[cnt].IndexOf(".nfw"));
                     }
                     cnt++;
@@ -197,12 +197,13 @@ namespace WindowsFormsApp4
         public static void UpdateFwVersion()
         {
             string[] ver_str;
-            string name = Path.GetFileName(dics["Bin File Path"]).Replace(".bin", "");
+            string name = Path.GetFileNameWithoutExtension(dics["Bin File Path"]);
             ver_str = name.Split('.');
             for (int i = 0; i < ver_str.Length; i++)
             {
                 ver_str[i] = Regex.Replace(ver_str[i], @"[^0-9]+", "");
             }
+            if (ver_str.Contains("")) return;
             if(4 == ver_str.Length){
                 dic["FW_main_version_high"] = Convert.ToInt32(ver_str[0]);
                 dic["FW_main_version_low"] = Convert.ToInt32(ver_str[1]);

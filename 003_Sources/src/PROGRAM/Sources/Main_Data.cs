@@ -50,7 +50,7 @@ namespace WindowsFormsApp4
                     if(line.Contains("Bin File Path"))
                     {
                         string temp1 = line.Substring(line.IndexOf("=") + 1);
-                        temp1 = temp1.Replace(" ", "");     // remove space character
+                        temp1 = temp1.Trim();     // remove leading and trailing space characters
                         dics["Bin File Path"] = temp1;
                     }
 
@@ -64,8 +64,12 @@ namespace WindowsFormsApp4
 
                         if (dic.ContainsKey(temp2))                    // if the parameter exists, convert its value to an int
                         {
-                            int temp3 = Convert.ToInt32(temp1, 10);
-                            dic[temp2] = temp3;                        // and rewrite each parameters from .ini file
+                            try
+                            {
+                                int temp3 = Convert.ToInt32(temp1, 10);
+                                dic[temp2] = temp3;                        // and rewrite each parameters from .ini file
+                            }
+                            catch (Exception) { }                          // a value that is no number is passed over
                         }
                     }
 
@@ -156,7 +160,7 @@ namespace WindowsFormsApp4
 
 
 
-                FileStream nfw = new FileStream(dics["Bin File Path"].Replace(".bin", ".nfw"), FileMode.Create, FileAccess.Write);
+                FileStream nfw = new FileStream(Path.ChangeExtension(dics["Bin File Path"], ".nfw"), FileMode.Create, FileAccess.Write);
 
                 nfw.Write(header, 0, header.Length);
                 nfw.Write(buffer, 0, buffer.Length);
@@ -190,7 +194,7 @@ namespace WindowsFormsApp4
                     {
                         firmwareDownloadLine = true;
                         int posi = filelines[i].Substring(0, filelines[i].IndexOf(".nfw")).LastIndexOf(" ");
-                        string updateString = Path.GetFileName(dics["Bin File Path"]).Replace(".bin", "");
+                        string updateString = Path.GetFileNameWithoutExtension(dics["Bin File Path"]);
                         filelines[i] = filelines[i].Substring(0, posi+1) + updateString + filelines[i].Substring(filelines[i].IndexOf(".nfw"));
                     }
 
@@ -217,7 +221,7 @@ namespace WindowsFormsApp4
         {
             string[] versionStr ;
 
-            string fwVersion_FromFileName = Path.GetFileName(dics["Bin File Path"]).Replace(".bin", "");
+            string fwVersion_FromFileName = Path.GetFileNameWithoutExtension(dics["Bin File Path"]);
             versionStr = fwVersion_FromFileName.Split('.');
 
             
@@ -225,6 +229,7 @@ namespace WindowsFormsApp4
             {
                 versionStr[i] = Regex.Replace(versionStr[i], "[^0-9]+", "");
             }
+            if (versionStr.Contains("")) return;    // a part without digits holds no version
             if (4 == versionStr.Length)
             {
                 dic["FW_main_version_high"] = Convert.ToInt32(versionStr[0]);
