@@ -10,7 +10,7 @@ namespace WindowsFormsApp4
 {
     public class Version_update_check
     {
-        static private string GetWebClient(string url)
+        static private string GetHtmlCode(string url)
         {
             string htmlCode = "";
             try { 
@@ -39,21 +39,21 @@ namespace WindowsFormsApp4
             strOutput = strOutput.Replace("<", "");
             strOutput = strOutput.Replace(">", "");
             strOutput = strOutput.Replace("&nbsp;", "");
-            return strOutput.ToString();
+            return strOutput;
         }
 
 
         public static string get_newest_version(string key = "copy_bin_v", string url = "https://releases.example/NDT_TOOLS")
         {
             //获取html的字符串
-            string tst1 = null;
+            string htmlCode = null;
             
             Task.Factory.StartNew(() =>
             {
-                tst1 = GetWebClient(url);
+                htmlCode = GetHtmlCode(url);
             }).Wait(30000);
 
-            if (string.IsNullOrEmpty(tst1))
+            if (string.IsNullOrEmpty(htmlCode))
             {
                 return null;
             }
@@ -61,14 +61,14 @@ namespace WindowsFormsApp4
             {
 
                 //去html标签
-                string tst0 = StripHT(tst1);
+                string text = StripHT(htmlCode);
                 //保留版本号
 
-                string[] s0 = tst0.Split('\n');
+                string[] lines = text.Split('\n');
 
-                string[] s_output = s0.Where(s => !string.IsNullOrEmpty(s) && !string.IsNullOrWhiteSpace(s)).ToArray();
+                string[] nonEmptyLines = lines.Where(s => !string.IsNullOrEmpty(s) && !string.IsNullOrWhiteSpace(s)).ToArray();
 
-                string[] outvers = s_output.Where(s => s.Contains(key)).ToArray();
+                string[] outvers = nonEmptyLines.Where(s => s.Contains(key)).ToArray();
 
                 if (outvers.Length==0)
                 {

@@ -13,15 +13,15 @@ namespace WindowsFormsApp4
     {
 
 
-        private static string GetWebClient(string url)
+        private static string GetHtmlCode(string url)
         {
             string htmlCode = "";
             try
             {
                 WebClient client = new WebClient();
-                Stream str = client.OpenRead(url);
-                htmlCode = new StreamReader(str, Encoding.GetEncoding("utf-8")).ReadToEnd();
-                str.Close();
+                Stream objStream = client.OpenRead(url);
+                htmlCode = new StreamReader(objStream, Encoding.GetEncoding("utf-8")).ReadToEnd();
+                objStream.Close();
             }
             catch (Exception)
             {
@@ -39,22 +39,22 @@ namespace WindowsFormsApp4
 
         public static string get_newest_version(string key= "copy_bin_v",string url ="https://updates.example/NDT_TOOLS")
         {
-            string tst1 = null;
+            string htmlCode = null;
             Task.Factory.StartNew(() =>
             {
-                tst1 = GetWebClient(url);
+                htmlCode = GetHtmlCode(url);
             }).Wait(30000);
-            if (string.IsNullOrEmpty(tst1))
+            if (string.IsNullOrEmpty(htmlCode))
             {
                 return null;
             }
-            var tst2 = StripHT(tst1);
-            var HTTtext = tst2.Split('\n').Where(s => !string.IsNullOrEmpty(s) && !string.IsNullOrWhiteSpace(s)).ToArray().Where(s=>s.Contains(key)).ToArray();
-            if (HTTtext.Length == 0)
+            var text = StripHT(htmlCode);
+            var outvers = text.Split('\n').Where(s => !string.IsNullOrEmpty(s) && !string.IsNullOrWhiteSpace(s)).Where(s=>s.Contains(key)).ToArray();
+            if (outvers.Length == 0)
             {
                 return null;
             }
-            return HTTtext[0];
+            return outvers[0];
         }
 
 
