@@ -171,8 +171,7 @@ namespace WindowsFormsApp4
                     if (lines[cnt].Contains(".nfw"))
                     {
                         isLinesRevised = true;
-                        string temp = lines[cnt].Substring(0, lines[cnt].IndexOf(".nfw"));
-                        int last_space = temp.LastIndexOf(" ");
+                        int last_space = lines[cnt].Substring(0, lines[cnt].IndexOf(".nfw")).LastIndexOf(" ");
                         string new_bin_name = Path.GetFileNameWithoutExtension(dics["Bin File Path"]);
                         lines[cnt] = lines[cnt].Substring(0, last_space + 1) + new_bin_name + lines[cnt].Substring(lines[cnt].IndexOf(".nfw"));
                     }

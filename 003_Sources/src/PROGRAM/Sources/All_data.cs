@@ -49,25 +49,25 @@ namespace WindowsFormsApp4
 
                     if(line.Contains("Bin File Path"))
                     {
-                        string temp1 = line.Substring(line.IndexOf("=") + 1);
-                        temp1 = temp1.Trim();     // remove leading and trailing space characters
-                        dics["Bin File Path"] = temp1;
+                        string dictValue = line.Substring(line.IndexOf("=") + 1);
+                        dictValue = dictValue.Trim();     // remove leading and trailing space characters
+                        dics["Bin File Path"] = dictValue;
                     }
 
                     if (line.Contains("="))
                     {
-                        string temp1 = line.Substring(0, line.IndexOf("="));
-                        string temp2 = temp1.Replace(" ", "");     // remove space character
+                        string dictKey = line.Substring(0, line.IndexOf("="));
+                        string key = dictKey.Replace(" ", "");     // remove space character
 
-                        temp1 = line.Substring(line.IndexOf("=") + 1);
-                        temp1 = temp1.Replace(" ", "");     // remove space character
+                        string dictValue = line.Substring(line.IndexOf("=") + 1);
+                        dictValue = dictValue.Replace(" ", "");     // remove space character
 
-                        if (dic.ContainsKey(temp2))                    // if the parameter exists, convert its value to an int
+                        if (dic.ContainsKey(key))                    // if the parameter exists, convert its value to an int
                         {
                             try
                             {
-                                int temp3 = Convert.ToInt32(temp1, 10);
-                                dic[temp2] = temp3;                        // and rewrite each parameters from .ini file
+                                int value = Convert.ToInt32(dictValue, 10);
+                                dic[key] = value;                        // and rewrite each parameters from .ini file
                             }
                             catch (Exception) { }                          // a value that is no number is passed over
                         }
@@ -92,7 +92,7 @@ namespace WindowsFormsApp4
             // save all parameters
             foreach (string key in dic.Keys)
             {
-                sw.WriteLine(key + "=" + dic[key].ToString());
+                sw.WriteLine(key + "=" + dic[key]);
             }
 
             sw.WriteLine("[Settings]");
@@ -175,11 +175,11 @@ namespace WindowsFormsApp4
         }
         public static void UpdateBatFile()
         {
-            string[] dir = Directory.GetFiles(Path.GetDirectoryName(dics["Bin File Path"]), "*.bat", SearchOption.TopDirectoryOnly);
+            string[] bat_dirs = Directory.GetFiles(Path.GetDirectoryName(dics["Bin File Path"]), "*.bat", SearchOption.TopDirectoryOnly);
 
             string[] filelines = new string[50];
-            bool firmwareDownloadLine = false;    // find that line
-            foreach (string batfile in dir)
+            bool isLinesRevised = false;    // find that line
+            foreach (string batfile in bat_dirs)
             {
                 StreamReader sr = new StreamReader(batfile);              
 
@@ -192,10 +192,10 @@ namespace WindowsFormsApp4
 
                     if (filelines[i].Contains(".nfw"))
                     {
-                        firmwareDownloadLine = true;
-                        int posi = filelines[i].Substring(0, filelines[i].IndexOf(".nfw")).LastIndexOf(" ");
-                        string updateString = Path.GetFileNameWithoutExtension(dics["Bin File Path"]);
-                        filelines[i] = filelines[i].Substring(0, posi+1) + updateString + filelines[i].Substring(filelines[i].IndexOf(".nfw"));
+                        isLinesRevised = true;
+                        int last_space = filelines[i].Substring(0, filelines[i].IndexOf(".nfw")).LastIndexOf(" ");
+                        string new_bin_name = Path.GetFileNameWithoutExtension(dics["Bin File Path"]);
+                        filelines[i] = filelines[i].Substring(0, last_space+1) + new_bin_name + filelines[i].Substring(filelines[i].IndexOf(".nfw"));
                     }
 
                     i++;
@@ -205,7 +205,7 @@ namespace WindowsFormsApp4
 
 
 
-                if (firmwareDownloadLine)
+                if (isLinesRevised)
                 {
                     StreamWriter sw = new StreamWriter(batfile);
                     for (int j = 0; j < i; j++)
